@@ -3,7 +3,7 @@ using System.Text;
 
 using RALLARIO.LocalReader.Base;
 using System.IO.Ports;
-using TF.XmlLoadSave;
+using RALLARIO.XmlLoadSave;
 using System.Threading;
 using System.Windows.Forms;
 using UB2100SerialConnector.Properties;

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.IO.Ports;
 using System.Threading;
-using TF.XmlLoadSave;
+using RALLARIO.XmlLoadSave;
 using RALLARIO.LocalReader.Base;
 using System.Drawing;
 using System.Windows.Forms;

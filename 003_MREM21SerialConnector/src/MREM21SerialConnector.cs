@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using RALLARIO.LocalReader.Base;
-using TF.XmlLoadSave;
+using RALLARIO.XmlLoadSave;
 
 namespace MREM21SerialConnector
 {

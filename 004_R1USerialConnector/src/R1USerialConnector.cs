@@ -4,7 +4,7 @@ using System.Threading;
 using System.Drawing;
 using RALLARIO.LocalReader.Base;
 using System.IO.Ports;
-using TF.XmlLoadSave;
+using RALLARIO.XmlLoadSave;
 
 namespace R1USerialConnector
 {

@@ -7,7 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using RALLARIO.LocalReader.Base;
-using TF.XmlLoadSave;
+using RALLARIO.XmlLoadSave;
 
 namespace IDReaderTCPConnector
 {

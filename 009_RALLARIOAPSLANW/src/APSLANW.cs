@@ -13,7 +13,7 @@ namespace RALLARIO.APSLANW
     /// <summary>
     /// Summary description for APSLANW.
     /// </summary>
-    public class APSLANW : XmlLoadSave, ILocalReader
+    public class APSLANW : XmlLoadSave.XmlLoadSave, ILocalReader
     {
         public bool RestartRequested
         {
