@@ -231,13 +231,13 @@ namespace IDReaderTCPConnector
 					{
 						cardEvent = new CardEventArgs();
 
-						// Characters 1 to 16 hold eight two-character pairs, and the loop reverses
-						// their order: "0102030405060708" becomes "0807060504030201".
+						// Characters 1 to 16 hold eight hex pairs, least significant first, and the
+						// loop reads them in reverse order: "0102030405060708" gives 0x0807060504030201.
 						string cardNumber = receivedMessage.Substring(1, 16);
 
 						for (int i = 8; i > 0; i--)
 						{
-							cardEvent.CardId = cardEvent.CardId + cardNumber[i * 2 - 2] + cardNumber[i * 2 - 1];
+							cardEvent.CardId = (cardEvent.CardId << 8) + Convert.ToByte(cardNumber.Substring(i * 2 - 2, 2), 16);
 						}
 
 						// Any other character leaves CardType at its default.
