@@ -165,6 +165,31 @@ namespace RALLARIO.BarcodeReaderConnector
         }
 
         /// <summary>
+        /// Opens the driver, finds and claims the scanner and registers for its events, so that
+        /// each scan reaches OnBarcodeEvent. A failing step raises the error event and the next
+        /// steps still run.
+        /// </summary>
+        public void Open()
+        {
+            OpenScanner();
+            GetScanners();
+            ClaimDevice();
+            RegisterForEvents();
+            cCoreScannerClass.BarcodeEvent += OnBarcodeEvent;
+        }
+
+        /// <summary>
+        /// Undoes Open in reverse order, so a later Open starts afresh.
+        /// </summary>
+        public void Close()
+        {
+            cCoreScannerClass.BarcodeEvent -= OnBarcodeEvent;
+            UnregisterEvents();
+            ReleaseDevice();
+            CloseDevice();
+        }
+
+        /// <summary>
         /// Opens the driver for scanner type 1 only. A non-zero status raises the error event but
         /// does not stop the caller.
         /// </summary>
