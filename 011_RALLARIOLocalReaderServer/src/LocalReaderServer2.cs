@@ -878,7 +878,7 @@ namespace RALLARIO.LocalReader.Server
                 }
 
                 // Log adding
-                if (e.CardType == CardType.OCR3)
+                if (e.CardType == CardTypes.OCR31EurPassport)
                 {
                     string ocrData = string.Empty;
                     // Each OCR byte is turned into one char as it is, with no encoding applied.

@@ -278,12 +278,13 @@ namespace RALLARIO.LocalReader.Server
 					}
 					else
 					{
-						// RemoteEndPoint is read after Disconnect, so a throw there is swallowed
-						// by the catch below and ClientRejected is not raised.
+						// RemoteEndPoint is read before Disconnect, while the socket still has
+						// its peer, so the rejected client can be reported.
+						EndPoint rejectedEndPoint = socket.RemoteEndPoint;
 						socket.Disconnect(false);
 						if (this.ClientRejected != null)
 						{
-							this.ClientRejected(this, socket.RemoteEndPoint);
+							this.ClientRejected(this, rejectedEndPoint);
 						}
 					}
 				}

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using RALLARIO.APSLANW;
+using RALLARIO.LocalReader.Base;
+using RALLARIO.LocalReader.Server;
+using RALLARIO.LogFile;
+using REM181USBConnector;
+using Xunit;
+
+namespace ServerTests
+{
+    /// <summary>
+    /// The server as the window program drives it. The tests share the server's one configuration
+    /// file, so they do not run in parallel.
+    /// </summary>
+    [Collection("server")]
+    public class LocalReaderServer2Tests : IDisposable
+    {
+        private readonly TcpListener _reader = new TcpListener(IPAddress.Loopback, 0);
+        private readonly LocalReaderServer2 _server = new LocalReaderServer2();
+        private readonly List<string> _log = new List<string>();
+
+        public LocalReaderServer2Tests()
+        {
+            _reader.Start();
+            _server.IPPort = FreePort();
+            _server.OnLogItem += (sender, e) => { lock (_log) _log.Add(e.LogItem.ToString()); };
+        }
+
+        public void Dispose()
+        {
+            _server.Close();
+            _reader.Stop();
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private void AddApslanReader()
+        {
+            _server.Readers.Add(new APSLANW(IPAddress.Loopback, ((IPEndPoint)_reader.LocalEndpoint).Port, new ProxFilter()));
+        }
+
+        private Socket AcceptReaderLine()
+        {
+            Assert.True(_reader.Server.Poll(5000000, SelectMode.SelectRead), "the reader did not connect");
+            return _reader.AcceptSocket();
+        }
+
+        private Socket ConnectClient(IPAddress from)
+        {
+            Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            client.Bind(new IPEndPoint(from, 0));
+            client.Connect(IPAddress.Loopback, _server.IPPort);
+            client.ReceiveTimeout = 5000;
+            return client;
+        }
+
+        private static string Receive(Socket client)
+        {
+            byte[] buffer = new byte[1024];
+            int read = client.Receive(buffer);
+            return Encoding.ASCII.GetString(buffer, 0, read);
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(5);
+            while (!condition() && DateTime.Now < deadline)
+            {
+                Thread.Sleep(20);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void ConfigurationIsWrittenAndReadBack()
+        {
+            AddApslanReader();
+            _server.Readers.Add(new UB2100SerialConnector.UB2100SerialConnector("COM7", new ProxFilter { Enabled = true, BitCount = 16 }));
+            _server.AllowedClients.Add(IPAddress.Parse("127.0.0.2"));
+            _server.ApplicationSetting.Suffix = "0D,0A";
+            _server.ApplicationSetting.FitLength = 12;
+            _server.WriteConfiguration();
+
+            LocalReaderServer2 loaded = new LocalReaderServer2();
+            loaded.ReadConfiguration();
+
+            Assert.Equal(new[] { "APSLANW", "UB2100SerialConnector" }, loaded.Readers.Select(r => r.GetType().Name));
+            Assert.Equal(_server.Readers[0].ConfigurationInfo, loaded.Readers[0].ConfigurationInfo);
+            Assert.Equal("COMPort = COM7, Filter = bits 0-15", loaded.Readers[1].ConfigurationInfo);
+            Assert.Equal(_server.IPPort, loaded.IPPort);
+            Assert.Equal(new[] { IPAddress.Parse("127.0.0.2") }, loaded.AllowedClients);
+            Assert.Equal(new[] { '\r', '\n' }, loaded.ApplicationSetting.SuffixChars);
+            Assert.Equal(12, loaded.ApplicationSetting.FitLength);
+        }
+
+        [Fact]
+        public void CardFromAReaderReachesTcpClientsAndDataRead()
+        {
+            AddApslanReader();
+            CardEventArgs read = null;
+            _server.DataRead += (sender, e) => read = e;
+            _server.Open();
+            Socket line = AcceptReaderLine();
+            Socket client = ConnectClient(IPAddress.Loopback);
+            WaitFor(() => _server.ConnectedClients.Count == 1);
+
+            line.Send(Encoding.ASCII.GetBytes("1A2B\r\n"));
+
+            Assert.Equal("\u00010000\u00021A2B\u0003", Receive(client));
+            WaitFor(() => read != null);
+            Assert.Equal(0x1A2BUL, read.CardId);
+            client.Close();
+            line.Close();
+        }
+
+        [Fact]
+        public void WithRemoteConnectionsOffOnlyLoopbackIsListenedOn()
+        {
+            _server.RemoteConnectionsEnabled = false;
+            _server.Open();
+
+            lock (_log)
+            {
+                Assert.Equal(new[] { "Listen on 127.0.0.1:" + _server.IPPort }, _log.Where(l => l.Contains("Listen on")).Select(l => l.Substring(l.IndexOf("Listen on"))));
+            }
+        }
+
+        [Fact]
+        public void ClientNotAllowedIsRejectedAndReported()
+        {
+            _server.RemoteConnectionsEnabled = true;
+            _server.Open();
+
+            Socket client = ConnectClient(IPAddress.Parse("127.0.0.2"));
+
+            WaitFor(() => { lock (_log) return _log.Any(l => l.Contains("Client 127.0.0.2:" + ((IPEndPoint)client.LocalEndPoint).Port + " rejected.")); });
+            Assert.Empty(_server.ConnectedClients);
+            client.Close();
+        }
+
+        [Fact]
+        public void MifareRequestWithoutRem181ReaderGetsTheFailureReply()
+        {
+            _server.Open();
+            Socket client = ConnectClient(IPAddress.Loopback);
+            WaitFor(() => _server.ConnectedClients.Count == 1);
+
+            List<byte> request = new List<byte> { 0x02 };
+            request.AddRange(MicroreaderCommunication.GetCommandDataToRaw(new byte[] { 0x04, 0xA1 }));
+            request.Add(0x03);
+            request.AddRange(MicroreaderCommunication.GetCommandTypeToRaw((byte)MicroreaderCommunication.CommandType.GetMifareInFieldStatus));
+            request.Add(0x04);
+            client.Send(request.ToArray());
+
+            Assert.Equal("\u0002\u000300FFFFFF\u0004", Receive(client));
+            client.Close();
+        }
+
+        [Fact]
+        public void ReaderWhoseLineDropsIsReopened()
+        {
+            AddApslanReader();
+            _server.Open();
+
+            AcceptReaderLine().Close();
+
+            AcceptReaderLine().Close();
+            lock (_log)
+            {
+                Assert.Contains(_log, l => l.Contains("Restart requested"));
+            }
+        }
+    }
+}
