@@ -13,6 +13,7 @@ namespace RALLARIO.LocalReader.Server
         private Socket _socket;
         private Boolean _socketClosed;
         private byte[] _buffer = new byte[8192];
+        private EndPoint _remoteEndPoint;
         
 
         public event OnMifareOperationRequest OnMifareRequest;
@@ -39,24 +40,22 @@ namespace RALLARIO.LocalReader.Server
             }
         }
 
+        /// <summary>
+        /// The peer read when the client was accepted: Mono's socket throws for RemoteEndPoint
+        /// once it is shut down, and the disconnect is still reported with it.
+        /// </summary>
         public EndPoint RemoteEndPoint
         {
             get
             {
-                if (_socket != null && _socket.RemoteEndPoint != null)
-                {
-                    return _socket.RemoteEndPoint;
-                }
-                else
-                {
-                    return null;
-                }
+                return _remoteEndPoint;
             }
         }
 
         public LocalReaderTCPClient(Socket s)
         {
             _socket = s;
+            _remoteEndPoint = s.RemoteEndPoint;
             // Reading starts at construction, so OnMifareRequest handlers attached later can miss
             // the first frames.
             _socket.BeginReceive(_buffer, 0, _buffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), s);

@@ -127,6 +127,20 @@ namespace ServerTests
         }
 
         [Fact]
+        public void ClientThatLeavesIsReportedAndDropped()
+        {
+            _server.Open();
+            Socket client = ConnectClient(IPAddress.Loopback);
+            WaitFor(() => _server.ConnectedClients.Count == 1);
+            string name = client.LocalEndPoint.ToString();
+
+            client.Close();
+
+            WaitFor(() => { lock (_log) return _log.Any(l => l.Contains("Client " + name + " disconnected")); });
+            Assert.Empty(_server.ConnectedClients);
+        }
+
+        [Fact]
         public void WithRemoteConnectionsOffOnlyLoopbackIsListenedOn()
         {
             _server.RemoteConnectionsEnabled = false;
