@@ -23,7 +23,7 @@ using RALLARIO.APSLANW;
 using RALLARIO.BarcodeReaderConnector;
 using RALLARIO.LocalReader.Base;
 using RALLARIO.LocalReader.Server;
-using TF.LogFile;
+using RALLARIO.LogFile;
 using RALLARIO.PCSC;
 using TF.SystemInfo;
 using TF.Winform.Configuration;
@@ -227,7 +227,7 @@ namespace IDMicroserver2Application
 			try
 			{
 				this._applicationServer = new LocalReaderServer2();
-				this._applicationServer.LogFile.Add(new LogItem(EventLevel.Information, this, "Started"));
+				this._applicationServer.LogFile.Add(new LogItem(EventLevel.Info, this, "Started"));
 				this._applicationServer.StatusChanged += new LocalReaderServer2.StatusChangedEventHandler(this._server_StatusChanged);
 				this._applicationServer.ConnectedClientsChanged += new EventHandler(this._server_ConnectedClientsChanged);
 				this._applicationServer.OnLogItem += new LogItemDelegate(this._server_OnLogItem);
@@ -280,7 +280,7 @@ namespace IDMicroserver2Application
 				// The server node's Tag lets treeViewConfiguration_AfterSelect show the server's
 				// own setting control.
 				this.serverNode.Tag = this._server;
-				this._server.LogFile.Add(new LogItem(EventLevel.Information, this, "Started"));
+				this._server.LogFile.Add(new LogItem(EventLevel.Info, this, "Started"));
 				this._server.StatusChanged += new LocalReaderServer2.StatusChangedEventHandler(this._server_StatusChanged);
 				this._server.ConnectedClientsChanged += new EventHandler(this._server_ConnectedClientsChanged);
 				this._server.OnLogItem += new LogItemDelegate(this._server_OnLogItem);
@@ -412,7 +412,7 @@ namespace IDMicroserver2Application
 			{
 				this.Invoke(new CardReadEventHandler(this._server_DataRead), new object[] { sender, e });
 			}
-			else if (e.CardType == CardType.OCR31EurPassport)
+			else if (e.CardType == CardTypes.OCR31EurPassport)
 			{
 				try
 				{
@@ -666,7 +666,7 @@ namespace IDMicroserver2Application
 
 				this.CloseServer();
 				//----
-				this._server.LogFile.Add(new LogItem(EventLevel.Information, this, "Stopped"));
+				this._server.LogFile.Add(new LogItem(EventLevel.Info, this, "Stopped"));
 				this._server.CloseLogFile();
 			}
 			catch (Exception err)
