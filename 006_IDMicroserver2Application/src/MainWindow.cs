@@ -1340,7 +1340,9 @@ namespace IDMicroserver2Application
 					if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReallyDeleteReader, ((ILocalReader)this.treeViewConfiguration.SelectedNode.Tag).Text), "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 					{
 						this._server.Readers.Remove((ILocalReader)this.treeViewConfiguration.SelectedNode.Tag);
-						this.treeViewConfiguration.Nodes.Remove(this.treeViewConfiguration.SelectedNode);
+						// The node is removed from its own parent (Readers): Mono's root collection
+						// ignores a node that is not directly in it.
+						this.treeViewConfiguration.SelectedNode.Remove();
 					}
 				}
 			}
