@@ -1,13 +1,13 @@
 using System;
-using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
 
 namespace REM181USBConnector
 {
     /// <summary>
-    /// Key operation commands and the raw form of their values. The TCP frames and the reader's
-    /// lines use control bytes (0x02, 0x03, 0x04, CR) as markers, so the command and every value
-    /// travel as upper-case hex text, two characters per byte: bytes {0x0A, 0xFF} are the ASCII
-    /// text "0AFF", command ReleaseAPSKey is "05".
+    /// Key operation commands and the raw form of their values in the TCP frames. The command
+    /// travels as its two upper-case hex characters (ReleaseAPSKey is "05"); the UID and the data
+    /// travel as their own bytes, unchanged.
     /// </summary>
     public static class MicroreaderCommunication
     {
@@ -27,19 +27,11 @@ namespace REM181USBConnector
         }
 
         /// <summary>
-        /// Bytes to their hex text, e.g. {0x0A, 0xFF} gives the ASCII bytes of "0AFF"
+        /// The bytes as they travel: unchanged, at the same length
         /// </summary>
         public static byte[] GetCommandDataToRaw(byte[] data)
         {
-            List<byte> raw = new List<byte>();
-            foreach (byte b in data)
-            {
-                foreach (char c in b.ToString("X2"))
-                {
-                    raw.Add((byte)c);
-                }
-            }
-            return raw.ToArray();
+            return (byte[])data.Clone();
         }
 
         /// <summary>
@@ -47,27 +39,15 @@ namespace REM181USBConnector
         /// </summary>
         public static byte[] GetCommandTypeToRaw(byte command)
         {
-            return GetCommandDataToRaw(new byte[] { command });
+            return Encoding.ASCII.GetBytes(command.ToString("X2"));
         }
 
         /// <summary>
-        /// Hex text back to bytes. Decoding stops at the first pair that is not two hex digits,
-        /// so the NUL padding of a fixed-size zone ends the value: "A1B2" followed by NULs gives
-        /// {0xA1, 0xB2}.
+        /// The bytes as they came: unchanged, at the same length (a UID zone keeps its zero bytes)
         /// </summary>
         public static byte[] GetDataFromRaw(byte[] raw)
         {
-            List<byte> data = new List<byte>();
-            for (int i = 0; i + 1 < raw.Length; i += 2)
-            {
-                char high = (char)raw[i], low = (char)raw[i + 1];
-                if (!Uri.IsHexDigit(high) || !Uri.IsHexDigit(low))
-                {
-                    break;
-                }
-                data.Add((byte)(Uri.FromHex(high) * 16 + Uri.FromHex(low)));
-            }
-            return data.ToArray();
+            return (byte[])raw.Clone();
         }
 
         /// <summary>
@@ -76,10 +56,11 @@ namespace REM181USBConnector
         /// </summary>
         public static CommandType GetCommandTypeFromRaw(byte[] raw)
         {
-            byte[] value = GetDataFromRaw(raw);
-            if (raw.Length == 2 && value.Length == 1 && Enum.IsDefined(typeof(CommandType), value[0]))
+            byte value;
+            if (raw.Length == 2 && byte.TryParse(Encoding.ASCII.GetString(raw), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value)
+                && Enum.IsDefined(typeof(CommandType), value))
             {
-                return (CommandType)value[0];
+                return (CommandType)value;
             }
             return CommandType.UnSupported;
         }

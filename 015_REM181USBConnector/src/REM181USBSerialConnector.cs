@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO.Ports;
@@ -12,7 +13,7 @@ namespace REM181USBConnector
 {
     /// <summary>
     /// REM181.USB Mifare reader on its USB virtual COM port (19200 baud, 8N1). Each message is
-    /// one line of ASCII text ended by CR; values are hex text as in MicroreaderCommunication
+    /// one line of ASCII text ended by CR; values are upper-case hex text, two characters a byte
     /// (cc = command byte, uid = UID bytes, rr = result byte, 00 = done).
     /// Reader to PC:
     ///   C&lt;uid&gt;            a card entered the field: card event (Mifare, the UID read as one
@@ -422,14 +423,31 @@ namespace REM181USBConnector
             }
         }
 
-        private static string ToHex(byte[] data)
+        /// <summary>
+        /// Bytes as the reader's lines and TFCFG files write them: upper-case hex text, two
+        /// characters per byte, e.g. {0x0A, 0xFF} gives "0AFF"
+        /// </summary>
+        internal static string ToHex(byte[] data)
         {
-            return Encoding.ASCII.GetString(MicroreaderCommunication.GetCommandDataToRaw(data));
+            StringBuilder text = new StringBuilder();
+            foreach (byte b in data)
+            {
+                text.Append(b.ToString("X2"));
+            }
+            return text.ToString();
         }
 
-        private static byte[] FromHex(string text)
+        /// <summary>
+        /// Hex text back to bytes. Decoding stops at the first pair that is not two hex digits.
+        /// </summary>
+        internal static byte[] FromHex(string text)
         {
-            return MicroreaderCommunication.GetDataFromRaw(Encoding.ASCII.GetBytes(text));
+            List<byte> data = new List<byte>();
+            for (int i = 0; i + 1 < text.Length && Uri.IsHexDigit(text[i]) && Uri.IsHexDigit(text[i + 1]); i += 2)
+            {
+                data.Add((byte)(Uri.FromHex(text[i]) * 16 + Uri.FromHex(text[i + 1])));
+            }
+            return data.ToArray();
         }
 
         #endregion

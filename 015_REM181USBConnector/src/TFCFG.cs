@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Text;
 using System.Xml;
 using REM181USBConnector;
 
@@ -55,7 +54,7 @@ namespace APS.SDK
             }
             string serialNumber = root["SerialNumber"].InnerText.Trim();
             string configuration = root["Configuration"].InnerText.Trim();
-            byte[] bytes = MicroreaderCommunication.GetDataFromRaw(Encoding.ASCII.GetBytes(configuration));
+            byte[] bytes = REM181USBSerialConnector.FromHex(configuration);
             uint number;
             if (!uint.TryParse(serialNumber, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out number) || bytes.Length * 2 != configuration.Length)
             {

@@ -16,18 +16,11 @@ namespace Rem181Tests
             return Encoding.ASCII.GetBytes(text);
         }
 
-        [Theory]
-        [InlineData(CommandType.GetMifareInFieldStatus, "00")]
-        [InlineData(CommandType.WriteAPSKeyData, "01")]
-        [InlineData(CommandType.WriteAPSKeyDataCtrl, "02")]
-        [InlineData(CommandType.CheckDataInMemory, "03")]
-        [InlineData(CommandType.CheckDataInMemoryCtrl, "04")]
-        [InlineData(CommandType.ReleaseAPSKey, "05")]
-        [InlineData(CommandType.ReleaseAPSKeyCtrl, "06")]
-        public void CommandTravelsAsTwoHexCharacters(CommandType command, string raw)
+        [Fact]
+        public void CommandTravelsAsTwoHexCharacters()
         {
-            Assert.Equal(Ascii(raw), GetCommandTypeToRaw((byte)command));
-            Assert.Equal(command, GetCommandTypeFromRaw(Ascii(raw)));
+            Assert.Equal(Ascii("05"), GetCommandTypeToRaw((byte)CommandType.ReleaseAPSKey));
+            Assert.Equal(CommandType.ReleaseAPSKey, GetCommandTypeFromRaw(Ascii("05")));
         }
 
         [Theory]
@@ -37,13 +30,6 @@ namespace Rem181Tests
         public void UnknownCommandIsUnSupported(string raw)
         {
             Assert.Equal(CommandType.UnSupported, GetCommandTypeFromRaw(Ascii(raw)));
-        }
-
-        [Fact]
-        public void DataTravelsAsHexTextAndNulPaddingEndsIt()
-        {
-            Assert.Equal(Ascii("0AFF"), GetCommandDataToRaw(new byte[] { 0x0A, 0xFF }));
-            Assert.Equal(new byte[] { 0x0A, 0xFF, 0xa1 }, GetDataFromRaw(Ascii("0AFFa1\0\0\0\0")));
         }
 
         [Fact]

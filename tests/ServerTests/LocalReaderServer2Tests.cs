@@ -9,7 +9,6 @@ using RALLARIO.APSLANW;
 using RALLARIO.LocalReader.Base;
 using RALLARIO.LocalReader.Server;
 using RALLARIO.LogFile;
-using REM181USBConnector;
 using Xunit;
 
 namespace ServerTests
@@ -67,11 +66,17 @@ namespace ServerTests
             return client;
         }
 
-        private static string Receive(Socket client)
+        private static byte[] ReceiveBytes(Socket client)
         {
             byte[] buffer = new byte[1024];
             int read = client.Receive(buffer);
-            return Encoding.ASCII.GetString(buffer, 0, read);
+            Array.Resize(ref buffer, read);
+            return buffer;
+        }
+
+        private static string Receive(Socket client)
+        {
+            return Encoding.ASCII.GetString(ReceiveBytes(client));
         }
 
         private static void WaitFor(Func<bool> condition)
@@ -166,20 +171,19 @@ namespace ServerTests
         }
 
         [Fact]
-        public void MifareRequestWithoutRem181ReaderGetsTheFailureReply()
+        public void KeyOperationsWithoutRem181ReaderGetTheFailureReply()
         {
             _server.Open();
             Socket client = ConnectClient(IPAddress.Loopback);
             WaitFor(() => _server.ConnectedClients.Count == 1);
 
-            List<byte> request = new List<byte> { 0x02 };
-            request.AddRange(MicroreaderCommunication.GetCommandDataToRaw(new byte[] { 0x04, 0xA1 }));
-            request.Add(0x03);
-            request.AddRange(MicroreaderCommunication.GetCommandTypeToRaw((byte)MicroreaderCommunication.CommandType.GetMifareInFieldStatus));
-            request.Add(0x04);
-            client.Send(request.ToArray());
+            // ReleaseAPSKey ("05") of UID A1B2C3D4, sector 1 and its key, all as their bytes:
+            // the reply has the UID zone's 16 bytes.
+            client.Send(new byte[] { 0x02, 0xA1, 0xB2, 0xC3, 0xD4, 0x03, 0x30, 0x35, 0x01, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x04 });
+            Assert.Equal("02-A1-B2-C3-D4-00-00-00-00-00-00-00-00-00-00-00-00-03-30-35-FF-04", BitConverter.ToString(ReceiveBytes(client)));
 
-            Assert.Equal("\u0002\u000300FFFFFF\u0004", Receive(client));
+            client.Send(new byte[] { 0x02, 0xA1, 0xB2, 0xC3, 0xD4, 0x03, 0x30, 0x30, 0x04 });
+            Assert.Equal("02-03-30-30-FF-FF-FF-04", BitConverter.ToString(ReceiveBytes(client)));
             client.Close();
         }
 
