@@ -17,7 +17,7 @@ namespace ServerTests
     /// The server as the window program drives it. The tests share the server's one configuration
     /// file, so they do not run in parallel.
     /// </summary>
-    [Collection("server")]
+    [Collection("server configuration")]
     public class LocalReaderServer2Tests : IDisposable
     {
         private readonly TcpListener _reader = new TcpListener(IPAddress.Loopback, 0);

@@ -18,7 +18,7 @@ namespace WindowTests
     /// The main window as Program starts it, on its own UI thread, over the server's one
     /// configuration file.
     /// </summary>
-    [Collection("window")]
+    [Collection("server configuration")]
     public class MainWindowTests : IDisposable
     {
         private MainWindow _window;
