@@ -28,6 +28,7 @@ namespace UB2100SerialConnector
         private UB2100SerialConnectorSettingControl _settingControl;
 
         private byte[] _receiveBuffer = new byte[] { };
+        private readonly object _receiveBufferLock = new object();
         private SerialPort _port;
         private Thread _thread;
         private Boolean _stop = false;
@@ -53,7 +54,7 @@ namespace UB2100SerialConnector
             {
             get
                 {
-                return ("COMPort = " + _comPort + ", " + _filter.ConfigurationInfo);
+                return ("COMPort = " + _comPort + ", " + _filter?.ConfigurationInfo);
                 }
             }
 
@@ -142,33 +143,40 @@ namespace UB2100SerialConnector
 
         private void _port_DataReceived(Object sender, SerialDataReceivedEventArgs e)
             {
-            int bytesToRead = _port.BytesToRead;
+            SerialPort port = (SerialPort)sender;
 
-            if (bytesToRead > 0)
+            // Close closes the port under this lock, so a port that is still open here stays
+            // open until the bytes are read.
+            lock (port)
                 {
-                Byte[] receivedInfo = new byte[bytesToRead];
-                int bytesRead = 0;
-                bytesRead = _port.Read(receivedInfo, 0, receivedInfo.Length);
+                int bytesToRead = port.IsOpen ? port.BytesToRead : 0;
 
-                lock (_receiveBuffer)
+                if (bytesToRead > 0)
                     {
-                    // Appends the new bytes after the ones already held. For example, 3 held bytes
-                    // plus 2 read bytes give a 5-byte buffer.
-                    Byte[] res = new byte[_receiveBuffer.Length + bytesRead];
+                    Byte[] receivedInfo = new byte[bytesToRead];
+                    int bytesRead = 0;
+                    bytesRead = port.Read(receivedInfo, 0, receivedInfo.Length);
 
-                    for (int i = 0; i < res.Length; i++)
+                    lock (_receiveBufferLock)
                         {
-                        if (i < _receiveBuffer.Length)
-                            {
-                            res[i] = _receiveBuffer[i];
-                            }
-                        else
-                            {
-                            res[i] = receivedInfo[i - _receiveBuffer.Length];
-                            }
-                        }
+                        // Appends the new bytes after the ones already held. For example, 3 held
+                        // bytes plus 2 read bytes give a 5-byte buffer.
+                        Byte[] res = new byte[_receiveBuffer.Length + bytesRead];
 
-                    _receiveBuffer = res;
+                        for (int i = 0; i < res.Length; i++)
+                            {
+                            if (i < _receiveBuffer.Length)
+                                {
+                                res[i] = _receiveBuffer[i];
+                                }
+                            else
+                                {
+                                res[i] = receivedInfo[i - _receiveBuffer.Length];
+                                }
+                            }
+
+                        _receiveBuffer = res;
+                        }
                     }
                 }
             }
@@ -186,10 +194,10 @@ namespace UB2100SerialConnector
                             System.GC.ReRegisterForFinalize(_port.BaseStream);
                             }
 
-                        _port.Close();
-
                         _port.DataReceived -= _port_DataReceived;
                         _port.ErrorReceived -= _port_ErrorReceived;
+
+                        _port.Close();
 
                         _port.Dispose();
                         }
@@ -243,7 +251,7 @@ namespace UB2100SerialConnector
                     CardEventArgs args= null;
                     string card = string.Empty;
 
-                    lock (_receiveBuffer)
+                    lock (_receiveBufferLock)
                         {
                         card = Encoding.ASCII.GetString(_receiveBuffer, 0, _receiveBuffer.Length);
 
@@ -257,7 +265,7 @@ namespace UB2100SerialConnector
                             card = card.Substring(index+2, card.Length - index - 2);
                             index = card.IndexOf("?", StringComparison.InvariantCulture);
 
-                            if (index > 0)
+                            if (index >= 0)
                                 {
                                 card = card.Substring(0, index);
 
@@ -330,7 +338,9 @@ namespace UB2100SerialConnector
 
             _stopped = true;
 
-            _thread = null;
+            // Cleared only while it still names this thread: an Open after Close may have
+            // started a new one.
+            Interlocked.CompareExchange(ref _thread, null, Thread.CurrentThread);
             }
         }
     }

@@ -35,8 +35,10 @@ namespace UB2100SerialConnector
         private void comboBoxCOMport_DropDown(object sender, EventArgs e)
             {
             // The list is reloaded each time it opens, so ports attached after the panel was
-            // created show up.
-            comboBoxCOMport.DataSource = PortNames.GetPortNames();
+            // created show up. Filling the items selects none, so the port shown stays until one
+            // is picked.
+            comboBoxCOMport.Items.Clear();
+            comboBoxCOMport.Items.AddRange(PortNames.GetPortNames().ToArray());
             }
 
         private void comboBoxCOMport_TextChanged(object sender, EventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.IO.Ports;
 using System.Threading;
@@ -58,8 +59,8 @@ namespace IDReaderSerialConnector
 
         public string ConfigurationInfo
         {
-            // Needs a non-null Filter; the two-argument constructor stores whatever it is given.
-            get { return string.Format("COMPort = {0}, {1}", _comPort, _filter.ConfigurationInfo); }
+            // The two-argument constructor may leave the filter null.
+            get { return string.Format("COMPort = {0}, {1}", _comPort, _filter?.ConfigurationInfo); }
         }
 
         /// <summary>
@@ -154,30 +155,35 @@ namespace IDReaderSerialConnector
 
         /// <summary>
         /// Runs on a serial-port thread. It appends the new bytes into a fresh array under
-        /// _receiveBufferLock, so Loop never sees a half-copied buffer.
+        /// _receiveBufferLock, so Loop never sees a half-copied buffer. The port is read under
+        /// the lock Close takes to close it, and only while it is open.
         /// </summary>
         private void _port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            int count = _port.BytesToRead;
-            if (count > 0)
+            SerialPort port = (SerialPort)sender;
+            lock (port)
             {
-                byte[] message = new byte[count];
-                int nBytesRead = _port.Read(message, 0, message.Length);
-                lock (_receiveBufferLock)
+                int count = port.IsOpen ? port.BytesToRead : 0;
+                if (count > 0)
                 {
-                    byte[] newBuffer = new byte[_receiveBuffer.Length + nBytesRead];
-                    for (int i = 0; i < newBuffer.Length; i++)
+                    byte[] message = new byte[count];
+                    int nBytesRead = port.Read(message, 0, message.Length);
+                    lock (_receiveBufferLock)
                     {
-                        if (i < _receiveBuffer.Length)
+                        byte[] newBuffer = new byte[_receiveBuffer.Length + nBytesRead];
+                        for (int i = 0; i < newBuffer.Length; i++)
                         {
-                            newBuffer[i] = _receiveBuffer[i];
+                            if (i < _receiveBuffer.Length)
+                            {
+                                newBuffer[i] = _receiveBuffer[i];
+                            }
+                            else
+                            {
+                                newBuffer[i] = message[i - _receiveBuffer.Length];
+                            }
                         }
-                        else
-                        {
-                            newBuffer[i] = message[i - _receiveBuffer.Length];
-                        }
+                        _receiveBuffer = newBuffer;
                     }
-                    _receiveBuffer = newBuffer;
                 }
             }
         }
@@ -199,9 +205,9 @@ namespace IDReaderSerialConnector
                         {
                             GC.ReRegisterForFinalize(_port.BaseStream);
                         }
-                        _port.Close();
                         _port.DataReceived -= _port_DataReceived;
                         _port.ErrorReceived -= _port_ErrorReceived;
+                        _port.Close();
                         _port.Dispose();
                     }
                     catch
@@ -261,31 +267,23 @@ namespace IDReaderSerialConnector
                         if (position >= 0)
                         {
                             lastMessage = message.Substring(0, position);
-                            // A frame of 25 or more chars is dropped with its two terminator
-                            // bytes. A shorter one clears the whole buffer, including bytes that
-                            // came after it.
-                            if (lastMessage.Length >= 25)
+                            // The frame is dropped with its two terminator bytes, whatever its
+                            // length; bytes after it stay for the next pass.
+                            byte[] newBuffer = new byte[_receiveBuffer.Length - position - 2];
+                            for (int i = position + 2; i < _receiveBuffer.Length; i++)
                             {
-                                byte[] newBuffer = new byte[_receiveBuffer.Length - position - 2];
-                                for (int i = position + 2; i < _receiveBuffer.Length; i++)
-                                {
-                                    newBuffer[i - position - 2] = _receiveBuffer[i];
-                                }
-                                _receiveBuffer = newBuffer;
+                                newBuffer[i - position - 2] = _receiveBuffer[i];
                             }
-                            else
-                            {
-                                _receiveBuffer = new byte[0];
-                            }
+                            _receiveBuffer = newBuffer;
                         }
-                        // Only a frame of exactly 25 chars yields a card. Longer ones are
-                        // discarded silently.
-                        if (lastMessage.Length == 25)
+                        // Only a frame of exactly 25 chars whose chars 1 to 16 are hex digits
+                        // yields a card. Other ones are discarded silently.
+                        if (lastMessage.Length == 25 && lastMessage.Substring(1, 16).All(Uri.IsHexDigit))
                         {
                             cardEventArgs = new CardEventArgs();
                             // Chars 1 to 16 are eight hex pairs, least significant first. For
                             // example, "0100000000000000" gives 1, and "0000000000000001" gives
-                            // 2^56. A non-hex char makes byte.Parse throw.
+                            // 2^56.
                             string c = lastMessage.Substring(1, 16);
                             char y;
                             for (int i = 8; i > 0; i--)

@@ -46,8 +46,10 @@ namespace IDReaderSerialConnector
 
         private void comboBoxCOMPort_DropDown(object sender, EventArgs e)
         {
-            // Reloaded every time the list opens.
-            comboBoxCOMPort.DataSource = PortNames.GetPortNames();
+            // Reloaded every time the list opens. Filling the items selects none, so the port
+            // shown stays until one is picked.
+            comboBoxCOMPort.Items.Clear();
+            comboBoxCOMPort.Items.AddRange(PortNames.GetPortNames().ToArray());
         }
 
         private void comboBoxCOMPort_TextChanged(object sender, EventArgs e)

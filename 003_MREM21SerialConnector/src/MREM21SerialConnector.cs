@@ -52,8 +52,10 @@ namespace MREM21SerialConnector
 
 		private void comboBoxReader_DropDown(object sender, System.EventArgs e)
 		{
-			// The port list is refreshed each time the list opens.
-			this.comboBoxCOMport.DataSource = PortNames.GetPortNames();
+			// The port list is refreshed each time the list opens. Filling the items selects none,
+			// so the port shown stays until one is picked.
+			this.comboBoxCOMport.Items.Clear();
+			this.comboBoxCOMport.Items.AddRange( PortNames.GetPortNames().ToArray() );
 		}
 
 		private void comboBoxCOMport_TextChanged(object sender, System.EventArgs e)
@@ -166,6 +168,7 @@ namespace MREM21SerialConnector
 		private MREM21SerialConnectorSettingControl _settingControl;
 		private SerialPort _port = null;
 		private byte[] _receiveBuffer = new byte[0];
+		private readonly object _receiveBufferLock = new object();
 		private Thread _thread = null;
 		private bool _stop;
 		private bool _stopped;
@@ -188,7 +191,7 @@ namespace MREM21SerialConnector
 
 		public string ConfigurationInfo
 		{
-			get { return string.Format("COMPort = {0}, {1}", _comPort, _filter.ConfigurationInfo); }
+			get { return string.Format("COMPort = {0}, {1}", _comPort, _filter?.ConfigurationInfo); }
 		}
 
 		public Control SettingControl
@@ -272,27 +275,32 @@ namespace MREM21SerialConnector
 
 		/// <summary>
 		/// This runs on the serial port's event thread. Incoming bytes are appended by replacing
-		/// the buffer with a larger copy, which Loop then reads.
+		/// the buffer with a larger copy, which Loop then reads. The port is read under the lock
+		/// Close takes to close it, and only while it is open.
 		/// </summary>
 		private void _port_DataReceived( object sender, SerialDataReceivedEventArgs e )
 		{
-			int bytesRead = _port.BytesToRead;
-			if ( bytesRead > 0 )
+			SerialPort port = (SerialPort)sender;
+			lock ( port )
 			{
-				byte[] b = new byte[ bytesRead ];
-				int read = _port.Read( b, 0, b.Length );
-				lock ( _receiveBuffer )
+				int bytesRead = port.IsOpen ? port.BytesToRead : 0;
+				if ( bytesRead > 0 )
 				{
-					byte[] newBuffer = new byte[ _receiveBuffer.Length + read ];
-					for ( int i = 0; i < newBuffer.Length; i++ )
+					byte[] b = new byte[ bytesRead ];
+					int read = port.Read( b, 0, b.Length );
+					lock ( _receiveBufferLock )
 					{
-						if ( i < _receiveBuffer.Length )
-							newBuffer[ i ] = _receiveBuffer[ i ];
-						else
-							newBuffer[ i ] = b[ i - _receiveBuffer.Length ];
-					}
+						byte[] newBuffer = new byte[ _receiveBuffer.Length + read ];
+						for ( int i = 0; i < newBuffer.Length; i++ )
+						{
+							if ( i < _receiveBuffer.Length )
+								newBuffer[ i ] = _receiveBuffer[ i ];
+							else
+								newBuffer[ i ] = b[ i - _receiveBuffer.Length ];
+						}
 
-					_receiveBuffer = newBuffer;
+						_receiveBuffer = newBuffer;
+					}
 				}
 			}
 		}
@@ -308,9 +316,9 @@ namespace MREM21SerialConnector
 						// Finalisation was suppressed in Open, so it is re-enabled before closing
 						// the stream.
 						if ( _port.IsOpen ) GC.ReRegisterForFinalize( _port.BaseStream );
-						_port.Close();
 						_port.DataReceived -= new SerialDataReceivedEventHandler( _port_DataReceived );
 						_port.ErrorReceived -= new SerialErrorReceivedEventHandler( _port_ErrorReceived );
+						_port.Close();
 						_port.Dispose();
 					}
 					catch 
@@ -360,10 +368,10 @@ namespace MREM21SerialConnector
 				if ( _receiveBuffer.Length > 0 )
 				{
 					List<byte> raw = new List<byte>();
-					lock ( _receiveBuffer )
+					lock ( _receiveBufferLock )
 					{
 						// A frame starts after a byte of 31. Its ten data bytes are collected, and
-						// the buffer is cut at the tenth one. If fewer than ten bytes follow the
+						// the buffer is cut after the tenth one. If fewer than ten bytes follow the
 						// marker, nothing is removed and the buffer is scanned again on the next
 						// pass.
 						bool start = false;
@@ -374,9 +382,9 @@ namespace MREM21SerialConnector
 							else if ( _receiveBuffer[ i ] == 31 ) start = true;
 							if ( raw.Count >= 10 )
 							{
-								byte[] newBuffer = new byte[ _receiveBuffer.Length - i ];
-								for ( int j = i; j < _receiveBuffer.Length; j++ )
-									newBuffer[ j - i ] = _receiveBuffer[ j ];
+								byte[] newBuffer = new byte[ _receiveBuffer.Length - i - 1 ];
+								for ( int j = i + 1; j < _receiveBuffer.Length; j++ )
+									newBuffer[ j - i - 1 ] = _receiveBuffer[ j ];
 								_receiveBuffer = newBuffer;
 								break;
 							}
@@ -419,7 +427,9 @@ namespace MREM21SerialConnector
 
 			// Close waits for this flag before it aborts the thread.
 			_stopped = true;
-			_thread = null;
+			// Cleared only while it still names this thread: an Open after Close may have started
+			// a new one.
+			Interlocked.CompareExchange( ref _thread, null, Thread.CurrentThread );
 		}
 	}
 }

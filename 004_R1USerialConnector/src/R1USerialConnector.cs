@@ -56,8 +56,8 @@ namespace R1USerialConnector
 
         public string ConfigurationInfo
         {
-            // Example: "COMPort = COM2, " followed by the filter's own text.
-            get { return string.Format("COMPort = {0}, {1}", _comPort, _filter.ConfigurationInfo); }
+            // Example: "COMPort = COM2, " followed by the filter's own text, if there is a filter.
+            get { return string.Format("COMPort = {0}, {1}", _comPort, _filter?.ConfigurationInfo); }
         }
 
         R1USerialConnectorSettingControl _settingControl;
@@ -125,29 +125,34 @@ namespace R1USerialConnector
 
         void _port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            Int32 x = _port.BytesToRead;
-            if (x > 0)
+            SerialPort port = (SerialPort)sender;
+            // Close closes the port under this lock, so the port is read only while it is open.
+            lock (port)
             {
-                byte[] buffer = new byte[x];
-                Int32 nbyte = _port.Read(buffer, 0, buffer.Length);
-
-                // DataReceived runs on a different thread from the loop, so appending here must
-                // share the lock the loop uses when it consumes bytes.
-                lock (_receiveLock)
+                Int32 x = port.IsOpen ? port.BytesToRead : 0;
+                if (x > 0)
                 {
-                    byte[] receiveBuffer = new byte[_receiveBuffer.Length + nbyte];
-                    for (int i = 0; i < receiveBuffer.Length; i++)
+                    byte[] buffer = new byte[x];
+                    Int32 nbyte = port.Read(buffer, 0, buffer.Length);
+
+                    // DataReceived runs on a different thread from the loop, so appending here must
+                    // share the lock the loop uses when it consumes bytes.
+                    lock (_receiveLock)
                     {
-                        if (i < _receiveBuffer.Length)
+                        byte[] receiveBuffer = new byte[_receiveBuffer.Length + nbyte];
+                        for (int i = 0; i < receiveBuffer.Length; i++)
                         {
-                            receiveBuffer[i] = _receiveBuffer[i];
+                            if (i < _receiveBuffer.Length)
+                            {
+                                receiveBuffer[i] = _receiveBuffer[i];
+                            }
+                            else
+                            {
+                                receiveBuffer[i] = buffer[i - _receiveBuffer.Length];
+                            }
                         }
-                        else
-                        {
-                            receiveBuffer[i] = buffer[i - _receiveBuffer.Length];
-                        }
+                        _receiveBuffer = receiveBuffer;
                     }
-                    _receiveBuffer = receiveBuffer;
                 }
             }
         }
@@ -164,11 +169,12 @@ namespace R1USerialConnector
                         {
                             GC.ReRegisterForFinalize(_port.BaseStream);
                         }
-                        // The port is closed before the loop is stopped, so no more bytes are
-                        // appended while it finishes.
-                        _port.Close();
+                        // The handlers are detached first, so they are gone even when closing
+                        // throws. The port is closed before the loop is stopped, so no more bytes
+                        // are appended while it finishes.
                         _port.DataReceived -= _port_DataReceived;
                         _port.ErrorReceived -= _port_ErrorReceived;
+                        _port.Close();
                         _port.Dispose();
                     }
                     catch
@@ -369,7 +375,9 @@ namespace R1USerialConnector
 
             // Signals Close that the loop has ended.
             _stopped = true;
-            _thread = null;
+            // Cleared only while it still names this thread: an Open after Close may have started
+            // a new one.
+            Interlocked.CompareExchange(ref _thread, null, Thread.CurrentThread);
         }
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -56,7 +57,7 @@ namespace IDReaderTCPConnector
 
 		public string ConfigurationInfo
 		{
-			get { return $"IPAddress = {_ipAddress}, IPPort = {_ipPort}, {_filter.ConfigurationInfo}"; }
+			get { return $"IPAddress = {_ipAddress}, IPPort = {_ipPort}, {_filter?.ConfigurationInfo}"; }
 		}
 
 		public Control SettingControl
@@ -119,6 +120,7 @@ namespace IDReaderTCPConnector
 		{
 			_stop = false;
 			_stopped = false;
+			_lastContact = DateTime.Now;
 
 			_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			_socket.Blocking = false;
@@ -191,6 +193,7 @@ namespace IDReaderTCPConnector
 
 		byte[] buf = new byte[8192];
 		string receiveBuffer = string.Empty;
+		readonly object _receiveLock = new object();
 		DateTime _lastContact = DateTime.Now;
 
 		/// <summary>
@@ -207,27 +210,19 @@ namespace IDReaderTCPConnector
 
 					string receivedMessage = string.Empty;
 
-					lock (receiveBuffer)
+					lock (_receiveLock)
 					{
 						int messageEnd = receiveBuffer.IndexOf("\n\r", StringComparison.InvariantCulture);
 						if (messageEnd >= 0)
 						{
 							receivedMessage = receiveBuffer.Substring(0, messageEnd);
-							// A message of 25 or more characters is removed with its terminator. A
-							// shorter one loses only the terminator, so its text joins the data
-							// that follows.
-							if (receivedMessage.Length >= 25)
-							{
-								receiveBuffer = receiveBuffer.Remove(0, messageEnd + 2);
-							}
-							else
-							{
-								receiveBuffer = receiveBuffer.Remove(messageEnd, 2);
-							}
+							// The message is removed with its terminator, whatever its length.
+							receiveBuffer = receiveBuffer.Remove(0, messageEnd + 2);
 						}
 					}
 
-					if (receivedMessage.Length == 25)
+					// Characters 1 to 16 must be hex digits; another message gives no card.
+					if (receivedMessage.Length == 25 && receivedMessage.Substring(1, 16).All(Uri.IsHexDigit))
 					{
 						cardEvent = new CardEventArgs();
 
@@ -337,7 +332,7 @@ namespace IDReaderTCPConnector
 							line += ((char)buf[i]).ToString();
 						}
 
-						lock (receiveBuffer)
+						lock (_receiveLock)
 						{
 							receiveBuffer += line;
 						}

@@ -37,8 +37,10 @@ namespace OCR31xSerialConnector
 
         private void comboBoxCOMport_DropDown(object sender, EventArgs e)
         {
-            // The list is rebuilt on each drop-down so it shows only ports present now.
-            comboBoxCOMport.DataSource = PortNames.GetPortNames();
+            // The list is rebuilt on each drop-down so it shows only ports present now. Filling the
+            // items selects none, so the port shown stays until one is picked.
+            comboBoxCOMport.Items.Clear();
+            comboBoxCOMport.Items.AddRange(PortNames.GetPortNames().ToArray());
         }
 
         private void comboBoxCOMport_TextChanged(object sender, EventArgs e)

@@ -55,7 +55,7 @@ namespace RALLARIO.APSLANW
         {
             get
             {
-                return string.Format("IPAddress = {0}, IPPort = {1}, {2}", _ipAddress, _ipPort, _filter.ConfigurationInfo);
+                return string.Format("IPAddress = {0}, IPPort = {1}, {2}", _ipAddress, _ipPort, _filter?.ConfigurationInfo);
             }
         }
         public System.Windows.Forms.Control SettingControl
@@ -148,6 +148,7 @@ namespace RALLARIO.APSLANW
         {
             _stop = false;
             _stopped = false;
+            _lastContact = DateTime.Now;
 
             // Create the socket object
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -155,7 +156,7 @@ namespace RALLARIO.APSLANW
             _socket.Blocking = false;
             _socket.BeginConnect(new IPEndPoint(_ipAddress, _ipPort), new AsyncCallback(ConnectCallBack), _socket);
             // The loop starts before the connect completes. Until data arrives it sees an empty
-            // buffer, so the first keep-alive is due 30 s after the last contact.
+            // buffer, so the first keep-alive is due 30 s after this Open.
             _thread = new Thread(new ThreadStart(Loop));
             _thread.Name = "RALLARIO.APSLANW.ReaderClientThread";
             _thread.Start();

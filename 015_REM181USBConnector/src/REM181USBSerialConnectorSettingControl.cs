@@ -34,8 +34,10 @@ namespace REM181USBConnector
 
         private void comboBoxCOMPort_DropDown(object sender, EventArgs e)
         {
-            // Refilled on each drop-down, so newly attached ports are listed.
-            comboBoxCOMPort.DataSource = PortNames.GetPortNames();
+            // Refilled on each drop-down, so newly attached ports are listed. Filling the items
+            // selects none, so the port shown stays until one is picked.
+            comboBoxCOMPort.Items.Clear();
+            comboBoxCOMPort.Items.AddRange(PortNames.GetPortNames().ToArray());
         }
 
         private void comboBoxCOMPort_TextChanged(object sender, EventArgs e)

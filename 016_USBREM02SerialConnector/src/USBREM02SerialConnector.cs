@@ -130,17 +130,22 @@ namespace USBREM02SerialConnector
 
         private void _port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            int count = _port.BytesToRead;
-            if (count > 0)
+            SerialPort port = (SerialPort)sender;
+            // Close closes the port under this lock, so the port is read only while it is open.
+            lock (port)
             {
-                byte[] buffer = new byte[count];
-                int read = _port.Read(buffer, 0, buffer.Length);
-                lock (_receiveLock)
+                int count = port.IsOpen ? port.BytesToRead : 0;
+                if (count > 0)
                 {
-                    byte[] receiveBuffer = new byte[_receiveBuffer.Length + read];
-                    Array.Copy(_receiveBuffer, receiveBuffer, _receiveBuffer.Length);
-                    Array.Copy(buffer, 0, receiveBuffer, _receiveBuffer.Length, read);
-                    _receiveBuffer = receiveBuffer;
+                    byte[] buffer = new byte[count];
+                    int read = port.Read(buffer, 0, buffer.Length);
+                    lock (_receiveLock)
+                    {
+                        byte[] receiveBuffer = new byte[_receiveBuffer.Length + read];
+                        Array.Copy(_receiveBuffer, receiveBuffer, _receiveBuffer.Length);
+                        Array.Copy(buffer, 0, receiveBuffer, _receiveBuffer.Length, read);
+                        _receiveBuffer = receiveBuffer;
+                    }
                 }
             }
         }
@@ -157,9 +162,9 @@ namespace USBREM02SerialConnector
                         {
                             GC.ReRegisterForFinalize(_port.BaseStream);
                         }
-                        _port.Close();
                         _port.DataReceived -= _port_DataReceived;
                         _port.ErrorReceived -= _port_ErrorReceived;
+                        _port.Close();
                         _port.Dispose();
                     }
                     catch
@@ -250,7 +255,9 @@ namespace USBREM02SerialConnector
             }
 
             _stopped = true;
-            _thread = null;
+            // Cleared only while it still names this thread: an Open after Close may have started
+            // a new one.
+            Interlocked.CompareExchange(ref _thread, null, Thread.CurrentThread);
         }
     }
 }

@@ -35,8 +35,10 @@ namespace USBREM02SerialConnector
 
         private void comboBoxCOMport_DropDown(object sender, EventArgs e)
         {
-            // Rebuilt on each drop-down so ports attached later show up.
-            comboBoxCOMport.DataSource = PortNames.GetPortNames();
+            // Rebuilt on each drop-down so ports attached later show up. Filling the items selects
+            // none, so the port shown stays until one is picked.
+            comboBoxCOMport.Items.Clear();
+            comboBoxCOMport.Items.AddRange(PortNames.GetPortNames().ToArray());
         }
 
         private void comboBoxCOMport_TextChanged(object sender, EventArgs e)

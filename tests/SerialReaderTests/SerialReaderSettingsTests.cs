@@ -43,6 +43,58 @@ namespace SerialReaderTests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
+        public static IEnumerable<object[]> SettingPanels()
+        {
+            yield return new object[] { new UB2100SerialConnector.UB2100SerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new IDReaderSerialConnector.IDReaderSerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new MREM21SerialConnector.MREM21SerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new R1USerialConnector.R1USerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new OCR31xSerialConnector.OCR31xSerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new REM181USBConnector.REM181USBSerialConnector { COMPort = "COM7" } };
+            yield return new object[] { new USBREM02SerialConnector.USBREM02SerialConnector { COMPort = "COM7" } };
+        }
+
+        /// <summary>
+        /// Opening the port list refills it from the ports present; closing it without a choice
+        /// keeps the configured port, and a port picked from it is taken.
+        /// </summary>
+        [Theory]
+        [MemberData(nameof(SettingPanels))]
+        public void PortListOpenedWithoutAChoiceKeepsThePort(ILocalReader connector)
+        {
+            using (Form form = new Form())
+            {
+                form.Controls.Add(connector.SettingControl);
+                form.Show();
+                // The panels name it comboBoxCOMport or comboBoxCOMPort; Find ignores the case.
+                ComboBox ports = Find<ComboBox>(connector.SettingControl, "comboBoxCOMport");
+
+                ports.DroppedDown = true;
+                ports.DroppedDown = false;
+
+                Assert.Equal("COM7", ((ISerialPortConnector)connector).PortName);
+
+                // A port picked from the list is taken.
+                if (ports.Items.Count > 0)
+                {
+                    ports.SelectedIndex = 0;
+                    Assert.Equal(ports.Items[0], ((ISerialPortConnector)connector).PortName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The filter may be left out when a reader is built in code.
+        /// </summary>
+        [Fact]
+        public void ReadersBuiltWithoutAFilterDescribeTheirPort()
+        {
+            Assert.Equal("COMPort = COM7, ", new UB2100SerialConnector.UB2100SerialConnector("COM7", null).ConfigurationInfo);
+            Assert.Equal("COMPort = COM7, ", new IDReaderSerialConnector.IDReaderSerialConnector("COM7", null).ConfigurationInfo);
+            Assert.Equal("COMPort = COM7, ", new MREM21SerialConnector.MREM21SerialConnector("COM7", null).ConfigurationInfo);
+            Assert.Equal("COMPort = COM7, ", new R1USerialConnector.R1USerialConnector("COM7", null).ConfigurationInfo);
+        }
+
         [Fact]
         public void OcrSettingControlEditsItsConnector()
         {

@@ -31,6 +31,9 @@ namespace TcpReaderTests
 
         [Theory]
         [InlineData("access", "[7856341200000000000001XX\n\r", CardTypes.TF_EXACT_FORMAT_ISO)]
+        // A short message, or a frame whose number is not hex, comes first and must give no card.
+        [InlineData("access", "ERR\n\r[7856341200000000000001XX\n\r", CardTypes.TF_EXACT_FORMAT_ISO)]
+        [InlineData("access", "[785634120000000G000001XX\n\r[7856341200000000000001XX\n\r", CardTypes.TF_EXACT_FORMAT_ISO)]
         [InlineData("apslan", "12345678\r\n", CardTypes.Undefined)]
         // Lines of another module and another system come first and must give no card.
         [InlineData("system", "3,8,1111\r\n4,9,2222\r\n3,9,12345678\r\n", CardTypes.Undefined)]
@@ -60,6 +63,16 @@ namespace TcpReaderTests
             CardEventArgs card = Assert.Single(cards);
             Assert.Equal(0x4567UL, card.CardId);
             Assert.Equal(type, card.CardType);
+        }
+
+        /// <summary>
+        /// The filter may be left out when a reader is built in code.
+        /// </summary>
+        [Fact]
+        public void ReadersBuiltWithoutAFilterDescribeTheirLine()
+        {
+            Assert.Equal("IPAddress = 127.0.0.1, IPPort = 10001, ", new IDReaderTCPConnector.IDReaderTCPConnector(IPAddress.Loopback, 10001, null).ConfigurationInfo);
+            Assert.Equal("IPAddress = 127.0.0.1, IPPort = 10001, ", new RALLARIO.APSLANW.APSLANW(IPAddress.Loopback, 10001, null).ConfigurationInfo);
         }
 
         [Theory]
