@@ -193,7 +193,6 @@ namespace IDMicroserver2Application
 			{
 				this._serviceInstalled = true;
 				this.labelServiceStatus.Text = status.ToString();
-				this.EnableConfigurationControls();
 				//----
 				if (this._lastServiceStatus != status || this._firstRead)
 				{
@@ -201,6 +200,8 @@ namespace IDMicroserver2Application
 					this._lastServiceStatus = status;
 					this.treeViewConfiguration.SelectedNode = this.serviceNode;
 				}
+				// Enabled from the status stored above
+				this.EnableConfigurationControls();
 			}
 		}
 
@@ -247,11 +248,11 @@ namespace IDMicroserver2Application
 				if (this._applicationServer != null)
 				{
 					this._applicationServer.Close();
+					this._applicationServer.StatusChanged -= new LocalReaderServer2.StatusChangedEventHandler(this._server_StatusChanged);
+					this._applicationServer.ConnectedClientsChanged -= new EventHandler(this._server_ConnectedClientsChanged);
+					this._applicationServer.OnLogItem -= new LogItemDelegate(this._server_OnLogItem);
+					this._applicationServer.DataRead -= new CardReadEventHandler(this._server_DataRead);
 				}
-				this._applicationServer.StatusChanged -= new LocalReaderServer2.StatusChangedEventHandler(this._server_StatusChanged);
-				this._applicationServer.ConnectedClientsChanged -= new EventHandler(this._server_ConnectedClientsChanged);
-				this._applicationServer.OnLogItem -= new LogItemDelegate(this._server_OnLogItem);
-				this._applicationServer.DataRead -= new CardReadEventHandler(this._server_DataRead);
 				this._applicationServer = null;
 			}
 			catch
@@ -1395,13 +1396,14 @@ namespace IDMicroserver2Application
 		}
 
 		/// <summary>
-		/// Only plain Delete and Insert are handled. Keys with modifiers are ignored.
+		/// Only plain Delete and Insert are handled. Keys with modifiers are ignored. Delete is
+		/// locked while a server runs, as the menu's Delete is.
 		/// </summary>
 		private void treeViewConfiguration_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Delete && e.Modifiers == Keys.None)
 			{
-				if (this.contextMenuStripTreeViewConfiguration.Enabled)
+				if (this.contextMenuStripTreeViewConfiguration.Enabled && !this._anyServerRunning)
 				{
 					this.Delete();
 				}

@@ -236,9 +236,10 @@ namespace RALLARIO.BarcodeReaderConnector
             int[] scannerIDList = new int[255];
             cCoreScannerClass.GetScanners(out numberOfScanners, scannerIDList, out outXML, out _status);
             XmlDocument scannersXml = new XmlDocument();
-            // LoadXml throws an XmlException if outXML is not well-formed. That exception is not
-            // caught here and leaves this method before the status check runs.
-            scannersXml.LoadXml(outXML);
+            // The XML is read only after a successful call: a failed one may leave it empty, and
+            // the status check below reports the failure.
+            if (_status == 0)
+                scannersXml.LoadXml(outXML);
             XmlNodeList scannerIDNodes = scannersXml.GetElementsByTagName("scannerID");
             ls.Add($"scannerIDList.Count={scannerIDNodes.Count}");
             if (scannerIDNodes.Count > 0)

@@ -1003,13 +1003,8 @@ namespace RALLARIO.LocalReader.Server
             // straight away.
             _stop = false;
             _stopped = false;
-            // Setting Status already raises StatusChanged when the value changes, so listeners
-            // receive Stopped twice here.
+            // Setting Status raises StatusChanged, as the value changes here.
             Status = Statuses.Stopped;
-            if (StatusChanged != null)
-            {
-                StatusChanged(this, Statuses.Stopped);
-            }
         }
 
         /// <summary>

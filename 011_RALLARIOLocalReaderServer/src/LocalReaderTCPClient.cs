@@ -69,7 +69,7 @@ namespace RALLARIO.LocalReader.Server
 
             if (_socket.Connected)
                 _socket.Shutdown(SocketShutdown.Both);
-                        
+            _socket.Close();
         }
 
         public void AddCardEvent(CardEventArgs e)
@@ -130,12 +130,12 @@ namespace RALLARIO.LocalReader.Server
                     for (int i = 0; i < e.CardString.Length; i++)
                         ResultBytes[i + 6] = (byte)e.CardString[i];
                 }
-                // Send failures are swallowed; the closed flag is not set here.
+                // A send failure marks the client closed, so the server drops it.
                 _socket.Send(ResultBytes);
             }
             catch (Exception)
             {
-                
+                _socketClosed = true;
             }
         }
 
@@ -182,7 +182,8 @@ namespace RALLARIO.LocalReader.Server
                 {
 
                     // A zero byte count means the peer closed the connection, so the socket is
-                    // shut down and flagged closed without receiving again.
+                    // shut down and flagged closed without receiving again; the server closes it
+                    // when it drops the client.
                     int byteCount = currentSocket.EndReceive(asyncResult);
 
                     if (byteCount > 0)
@@ -317,7 +318,8 @@ namespace RALLARIO.LocalReader.Server
             }
             catch (Exception)
             {
-
+                // A failed receive, such as a reset connection, ends the client as well.
+                _socketClosed = true;
             }
         }
    

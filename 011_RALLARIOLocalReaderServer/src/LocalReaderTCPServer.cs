@@ -187,9 +187,8 @@ namespace RALLARIO.LocalReader.Server
 					client.Close();
 				}
 			}
-			// _clients is nulled, so Open after Close would fail as soon as a client connects or
-			// Loop runs.
-			this._clients = null;
+			// _clients is emptied, not dropped, so a later Open takes clients again.
+			this._clients.Clear();
 			if (this._listeners != null)
 			{
 				for (int i = 0; i < this._listeners.Length; i++)
@@ -282,6 +281,7 @@ namespace RALLARIO.LocalReader.Server
 						// its peer, so the rejected client can be reported.
 						EndPoint rejectedEndPoint = socket.RemoteEndPoint;
 						socket.Disconnect(false);
+						socket.Close();
 						if (this.ClientRejected != null)
 						{
 							this.ClientRejected(this, rejectedEndPoint);
@@ -394,6 +394,8 @@ namespace RALLARIO.LocalReader.Server
 							{
 								this.ClientDisconnected(this, this._clients[i]);
 							}
+							// Its socket is closed once the disconnect has been reported with it.
+							this._clients[i].Close();
 							this._clients[i].OnMifareRequest -= Client_OnMifareRequest;
 							this._clients.RemoveAt(i);
 							clientRemoved = true;
@@ -416,7 +418,9 @@ namespace RALLARIO.LocalReader.Server
 			}
 			// Close polls this flag for up to 5000 ms before aborting the thread.
 			this._stopped = true;
-			this._thread = null;
+			// Cleared only while it still names this thread: an Open after Close may have started
+			// a new one.
+			Interlocked.CompareExchange(ref this._thread, null, Thread.CurrentThread);
 		}
 
 		public delegate void TCPClientEventHandler(object sender, LocalReaderTCPClient client);

@@ -31,10 +31,11 @@ namespace RALLARIO.PCSC
                 {
                     _connector.AdvancedFilters.Add(CardTypes.Any, new ProxFilter());
                 }
-                // Setting the selection raises SelectedIndexChanged, which swaps the filter
-                // control over to the Any entry in AdvancedFilters, replacing the Filter set
-                // above.
+                // The filter control shows the Any entry in AdvancedFilters, replacing the Filter
+                // set above; the selection raises no SelectedIndexChanged when Any is shown
+                // already.
                 this.comboBoxCardTypes.SelectedItem = CardTypes.Any;
+                this.proxFilterControl1.Filter = _connector.AdvancedFilters[CardTypes.Any];
             }
         }
 

@@ -131,18 +131,44 @@ namespace ServerTests
             line.Close();
         }
 
-        [Fact]
-        public void ClientThatLeavesIsReportedAndDropped()
+        [Theory]
+        [InlineData(false)]
+        // A reset connection, as when the client's computer drops it
+        [InlineData(true)]
+        public void ClientThatLeavesIsReportedAndDropped(bool reset)
         {
             _server.Open();
             Socket client = ConnectClient(IPAddress.Loopback);
             WaitFor(() => _server.ConnectedClients.Count == 1);
             string name = client.LocalEndPoint.ToString();
 
+            if (reset)
+            {
+                client.LingerState = new LingerOption(true, 0);
+            }
             client.Close();
 
             WaitFor(() => { lock (_log) return _log.Any(l => l.Contains("Client " + name + " disconnected")); });
             Assert.Empty(_server.ConnectedClients);
+        }
+
+        [Fact]
+        public void TcpServerOpenedAgainAfterCloseTakesClients()
+        {
+            LocalReaderTCPServer server = new LocalReaderTCPServer(_server.IPPort);
+            server.Open();
+            server.Close();
+            server.Open();
+            try
+            {
+                Socket client = ConnectClient(IPAddress.Loopback);
+                WaitFor(() => server.ConnectedClients.Count == 1);
+                client.Close();
+            }
+            finally
+            {
+                server.Close();
+            }
         }
 
         [Fact]

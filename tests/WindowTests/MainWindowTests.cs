@@ -130,6 +130,30 @@ namespace WindowTests
         }
 
         [Fact]
+        public void DeleteKeyLeavesTheReadersOfARunningServer()
+        {
+            TcpListener readerLine = new TcpListener(IPAddress.Loopback, 0);
+            readerLine.Start();
+            SaveConfiguration(new APSLANW(IPAddress.Loopback, ((IPEndPoint)readerLine.LocalEndpoint).Port, new ProxFilter()));
+            Show();
+            Button start = Find<Button>("buttonStartStop");
+            WaitFor(() => On(() => start.Enabled));
+            On(() => start.PerformClick());
+            TreeView tree = Find<TreeView>("treeViewConfiguration");
+
+            IAsyncResult pressed = _window.BeginInvoke((Action)(() =>
+            {
+                tree.SelectedNode = tree.Nodes[0].Nodes[2].Nodes[0];
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.Delete) });
+            }));
+
+            // A delete question would wait for an answer here.
+            Assert.True(pressed.AsyncWaitHandle.WaitOne(5000), "Delete asked to delete a reader of the running server");
+            Assert.Equal(new[] { "APSLAN (WIEGAND mode)" }, ReaderNodes());
+            readerLine.Stop();
+        }
+
+        [Fact]
         public void ReadCardGoesToTheClipboardAsTheSettingSays()
         {
             TcpListener readerLine = new TcpListener(IPAddress.Loopback, 0);
