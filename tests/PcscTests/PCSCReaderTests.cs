@@ -51,6 +51,8 @@ namespace PcscTests
                 card.Kill();
                 card.WaitForExit();
                 reader.Close();
+                // pcscd looks for the card every 400 ms: the next test's reader must not find this one.
+                Thread.Sleep(1000);
             }
             CardEventArgs read = Assert.Single(cards);
             Assert.Equal(cardType, read.CardType);
