@@ -15,12 +15,12 @@ namespace IDMicroserver2Application
             // base and the revision is added as seconds, so x.y.10.60 lands ten days and one
             // minute later. ProductVersion needs four numeric parts.
             DateTime releaseTime = new DateTime(2000, 1, 1);
-            string[] xx = System.Windows.Forms.Application.ProductVersion.Split(new char[] { '.' });
-            releaseTime = releaseTime.AddDays((double)int.Parse(xx[2]));
-            releaseTime = releaseTime.AddSeconds((double)int.Parse(xx[3]));
+            string[] versionParts = System.Windows.Forms.Application.ProductVersion.Split(new char[] { '.' });
+            releaseTime = releaseTime.AddDays(int.Parse(versionParts[2]));
+            releaseTime = releaseTime.AddSeconds(int.Parse(versionParts[3]));
 
             labelCopyright.Text = string.Format("© 2004 - {0} BRASADEX s.r.o.", releaseTime.Year.ToString());
-            labelVersion.Text = string.Format(rsVersion, System.Windows.Forms.Application.ProductVersion.ToString(), releaseTime.ToShortDateString());
+            labelVersion.Text = string.Format(rsVersion, System.Windows.Forms.Application.ProductVersion, releaseTime.ToShortDateString());
         }
 
         private void linkLabelWWW_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -31,7 +31,7 @@ namespace IDMicroserver2Application
                 checkBoxCodeLength.Checked = _setting.FitLengthEnabled;
                 // FitLength must lie in the control's 1–16 range, otherwise assigning Value
                 // throws.
-                numericUpDownCodeLength.Value = (decimal)_setting.FitLength;
+                numericUpDownCodeLength.Value = _setting.FitLength;
                 checkBoxAppendLeadingZeros.Checked = _setting.AppendLeadingZeros;
                 checkBoxAppendCharacters.Checked = _setting.AppendCharacrersEnabled;
                 textBoxPrefix.Text = _setting.Prefix;
@@ -111,11 +111,11 @@ namespace IDMicroserver2Application
         private bool ValidateAppendCharsText(string text, out char[] chars)
         {
             bool res = true;
-            string[] sa = text.Split(",;".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            string[] tokens = text.Split(",;".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             byte b;
             List<char> list = new List<char>();
 
-            foreach (string s in sa)
+            foreach (string s in tokens)
             {
                 if (!byte.TryParse(s, System.Globalization.NumberStyles.HexNumber, null, out b))
                 {

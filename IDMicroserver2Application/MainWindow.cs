@@ -1259,8 +1259,7 @@ namespace IDMicroserver2Application
 			}
 			if (_readerTypeAlreadyExists)
 			{
-				String _readerType = "USBREM 02";
-				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, _readerType), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, "USBREM 02"), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 				{
 					_addReader = true;
 				}
@@ -1706,8 +1705,7 @@ namespace IDMicroserver2Application
 			}
 			if (_readerTypeAlreadyExists)
 			{
-				String _readerType = "REM181.USB";
-				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, _readerType), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, "REM181.USB"), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 				{
 					_addReader = true;
 				}
@@ -1757,8 +1755,7 @@ namespace IDMicroserver2Application
 			}
 			if (_readerTypeAlreadyExists)
 			{
-				String _readerType = "System reader";
-				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, _readerType), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+				if (MessageBox.Show(String.Format(IDMicroserver2Application.MainWindow.rsReaderTypeAlreadyExists, "System reader"), "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 				{
 					_addReader = true;
 				}
