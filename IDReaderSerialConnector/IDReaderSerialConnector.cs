@@ -284,21 +284,20 @@ namespace IDReaderSerialConnector
                             // Chars 1 to 16 are eight hex pairs, least significant first. For
                             // example, "0100000000000000" gives 1, and "0000000000000001" gives
                             // 2^56.
-                            string c = lastMessage.Substring(1, 16);
-                            char y;
+                            string idHex = lastMessage.Substring(1, 16);
+                            char digit;
                             for (int i = 8; i > 0; i--)
                             {
-                                string b = string.Empty;
-                                y = c[i * 2 - 2];
-                                string v = y.ToString();
-                                y = c[i * 2 - 1];
-                                byte x = byte.Parse(b + v + y.ToString(), System.Globalization.NumberStyles.HexNumber);
-                                cardEventArgs.CardId += ((ulong)x) << (8 * (i - 1));
+                                digit = idHex[i * 2 - 2];
+                                string highDigit = digit.ToString();
+                                digit = idHex[i * 2 - 1];
+                                byte idByte = byte.Parse(highDigit + digit.ToString(), System.Globalization.NumberStyles.HexNumber);
+                                cardEventArgs.CardId += ((ulong)idByte) << (8 * (i - 1));
                             }
                             // The char at index 22 picks the card type. Any other value leaves
                             // CardType unassigned here.
-                            y = lastMessage[22];
-                            switch (y)
+                            digit = lastMessage[22];
+                            switch (digit)
                             {
                                 case '1':
                                     cardEventArgs.CardType = CardTypes.TFCard;
@@ -339,7 +338,7 @@ namespace IDReaderSerialConnector
 
         #endregion Methods
 
-        #endregion Puglic components
+        #endregion Public components
 
         #region Constructors
 

@@ -50,7 +50,7 @@ namespace MREM21SerialConnector
 			this.Connector = connector;
 		}
 
-		private void comboBoxReader_DropDown(object sender, System.EventArgs e)
+		private void comboBoxCOMport_DropDown(object sender, System.EventArgs e)
 		{
 			// The port list is refreshed each time the list opens. Filling the items selects none,
 			// so the port shown stays until one is picked.
@@ -104,7 +104,7 @@ namespace MREM21SerialConnector
 	this.comboBoxCOMport.Name = "comboBoxCOMport";
 	this.comboBoxCOMport.Size = new System.Drawing.Size(121, 25);
 	this.comboBoxCOMport.TabIndex = 6;
-	this.comboBoxCOMport.DropDown += new System.EventHandler(this.comboBoxReader_DropDown);
+	this.comboBoxCOMport.DropDown += new System.EventHandler(this.comboBoxCOMport_DropDown);
 	this.comboBoxCOMport.TextChanged += new System.EventHandler(this.comboBoxCOMport_TextChanged);
 	// 
 	// labelCOMPort
@@ -283,11 +283,11 @@ namespace MREM21SerialConnector
 			SerialPort port = (SerialPort)sender;
 			lock ( port )
 			{
-				int bytesRead = port.IsOpen ? port.BytesToRead : 0;
-				if ( bytesRead > 0 )
+				int bytesToRead = port.IsOpen ? port.BytesToRead : 0;
+				if ( bytesToRead > 0 )
 				{
-					byte[] b = new byte[ bytesRead ];
-					int read = port.Read( b, 0, b.Length );
+					byte[] buffer = new byte[ bytesToRead ];
+					int read = port.Read( buffer, 0, buffer.Length );
 					lock ( _receiveBufferLock )
 					{
 						byte[] newBuffer = new byte[ _receiveBuffer.Length + read ];
@@ -296,7 +296,7 @@ namespace MREM21SerialConnector
 							if ( i < _receiveBuffer.Length )
 								newBuffer[ i ] = _receiveBuffer[ i ];
 							else
-								newBuffer[ i ] = b[ i - _receiveBuffer.Length ];
+								newBuffer[ i ] = buffer[ i - _receiveBuffer.Length ];
 						}
 
 						_receiveBuffer = newBuffer;

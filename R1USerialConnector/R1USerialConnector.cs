@@ -14,7 +14,7 @@ namespace R1USerialConnector
     /// </summary>
     public class R1USerialConnector: XmlLoadSave, ILocalReader, ISerialPortConnector
     {
-        #region IReader Members
+        #region ILocalReader Members
 
         bool _restartRequested;
         public bool RestartRequested
@@ -129,10 +129,10 @@ namespace R1USerialConnector
             // Close closes the port under this lock, so the port is read only while it is open.
             lock (port)
             {
-                Int32 x = port.IsOpen ? port.BytesToRead : 0;
-                if (x > 0)
+                Int32 bytesToRead = port.IsOpen ? port.BytesToRead : 0;
+                if (bytesToRead > 0)
                 {
-                    byte[] buffer = new byte[x];
+                    byte[] buffer = new byte[bytesToRead];
                     Int32 nbyte = port.Read(buffer, 0, buffer.Length);
 
                     // DataReceived runs on a different thread from the loop, so appending here must
@@ -294,23 +294,23 @@ namespace R1USerialConnector
                         // ASCII maps one byte to one char, so the CR index in the string is also
                         // its byte index in the buffer.
                         strBuf = System.Text.Encoding.ASCII.GetString(_receiveBuffer, 0, _receiveBuffer.Length);
-                        string strIoInfo = string.Empty;
+                        string line = string.Empty;
                         int i = strBuf.IndexOf("\r", StringComparison.InvariantCulture);
                         if (i >= 0)
                         {
                             // Drops the line and its CR, and any bytes after it stay for the next
                             // pass. Lines of any other length, and non-hex lines, are discarded
                             // without an event.
-                            byte[] buf2 = new byte[_receiveBuffer.Length - i - 1];
-                            Array.Copy(_receiveBuffer, i + 1, buf2, 0, buf2.Length);
-                            _receiveBuffer = buf2;
-                            strIoInfo = strBuf.Substring(0, i);
-                            if (strIoInfo.Length == 18)
+                            byte[] rest = new byte[_receiveBuffer.Length - i - 1];
+                            Array.Copy(_receiveBuffer, i + 1, rest, 0, rest.Length);
+                            _receiveBuffer = rest;
+                            line = strBuf.Substring(0, i);
+                            if (line.Length == 18)
                             {
                                 cardEvent = new CardEventArgs();
                                 // Example: chars 4-11 "12345678" and chars 12-13 "EA" give
                                 // "EA12345678", i.e. 0xEA12345678, a 40-bit number.
-                                string cardIdString = strIoInfo.Substring(12, 2) + strIoInfo.Substring(4, 8);
+                                string cardIdString = line.Substring(12, 2) + line.Substring(4, 8);
                                 ulong cardId = 0;
                                 if (ulong.TryParse(cardIdString, System.Globalization.NumberStyles.HexNumber, null, out cardId))
                                 {
