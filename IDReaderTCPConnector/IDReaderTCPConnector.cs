@@ -69,7 +69,7 @@ namespace IDReaderTCPConnector
 					_settingControl = new IDReaderTCPConnectorSettingControl(this);
 				}
 
-				return (Control)_settingControl;
+				return _settingControl;
 			}
 		}
 
@@ -141,8 +141,7 @@ namespace IDReaderTCPConnector
 			try
 			{
 				_stop = true;
-				DateTime checkTime = DateTime.Now;
-				DateTime waitUntilTime = checkTime.AddMilliseconds(5000);
+				DateTime waitUntilTime = DateTime.Now.AddMilliseconds(5000);
 				while (!_stopped && DateTime.Now < waitUntilTime)
 				{
 					Thread.Sleep(10);
@@ -255,7 +254,7 @@ namespace IDReaderTCPConnector
 								break;
 						}
 
-						if (_filter != null && _filter != null)
+						if (_filter != null)
 						{
 							cardEvent.CardId = _filter.Convert(cardEvent.CardId);
 						}

@@ -31,7 +31,7 @@ namespace IDReaderTCPConnector
 			this.labelIPPort = new System.Windows.Forms.Label();
 			this.textBoxIPPort = new System.Windows.Forms.TextBox();
 			this.textBoxIPAddress = new System.Windows.Forms.TextBox();
-			this.labelCOMPort = new System.Windows.Forms.Label();
+			this.labelIPAddress = new System.Windows.Forms.Label();
 			this.proxFilterControl1 = new RALLARIO.LocalReader.Base.ProxFilterControl();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -64,14 +64,14 @@ namespace IDReaderTCPConnector
 			this.textBoxIPAddress.TabIndex = 6;
 			this.textBoxIPAddress.TextChanged += new System.EventHandler(this.textBoxIPAddress_TextChanged);
 			// 
-			// labelCOMPort
+			// labelIPAddress
 			// 
-			this.labelCOMPort.AutoSize = true;
-			this.labelCOMPort.Location = new System.Drawing.Point(16, 18);
-			this.labelCOMPort.Name = "labelCOMPort";
-			this.labelCOMPort.Size = new System.Drawing.Size(72, 17);
-			this.labelCOMPort.TabIndex = 5;
-			this.labelCOMPort.Text = "IP address:";
+			this.labelIPAddress.AutoSize = true;
+			this.labelIPAddress.Location = new System.Drawing.Point(16, 18);
+			this.labelIPAddress.Name = "labelIPAddress";
+			this.labelIPAddress.Size = new System.Drawing.Size(72, 17);
+			this.labelIPAddress.TabIndex = 5;
+			this.labelIPAddress.Text = "IP address:";
 			// 
 			// proxFilterControl1
 			// 
@@ -103,7 +103,7 @@ namespace IDReaderTCPConnector
 			this.Controls.Add(this.labelIPPort);
 			this.Controls.Add(this.textBoxIPPort);
 			this.Controls.Add(this.textBoxIPAddress);
-			this.Controls.Add(this.labelCOMPort);
+			this.Controls.Add(this.labelIPAddress);
 			this.Font = new System.Drawing.Font("Segoe UI", 9.75F);
 			this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
 			this.Name = "IDReaderTCPConnectorSettingControl";
@@ -118,7 +118,7 @@ namespace IDReaderTCPConnector
 		private System.Windows.Forms.Label labelIPPort;
 		private System.Windows.Forms.TextBox textBoxIPPort;
 		private System.Windows.Forms.TextBox textBoxIPAddress;
-		private System.Windows.Forms.Label labelCOMPort;
+		private System.Windows.Forms.Label labelIPAddress;
 		private RALLARIO.LocalReader.Base.ProxFilterControl proxFilterControl1;
 		private System.Windows.Forms.PictureBox pictureBox1;
 	}

@@ -169,10 +169,9 @@ namespace RALLARIO.APSLANW
                 _stop = true;
 
                 // wait for thread to stop
-                DateTime startWait = DateTime.Now;
                 // Close polls every 10 ms for up to 5000 ms for the loop to exit on its own. Only
                 // then is the thread aborted.
-                DateTime wait = startWait.AddMilliseconds(5000);
+                DateTime wait = DateTime.Now.AddMilliseconds(5000);
 
 
                 while (!_stopped && DateTime.Now < wait)
@@ -274,8 +273,7 @@ namespace RALLARIO.APSLANW
                         try
                         {
                             _lastContact = DateTime.Now;
-                            byte[] buffer = new byte[1];
-                            _socket.Send(buffer);
+                            _socket.Send(new byte[1]);
                         }
                         catch
                         {

@@ -28,7 +28,7 @@ namespace RALLARIO.APSLANW
         /// </summary>
         private void InitializeComponent()
         {
-            this.labelCOMPort = new System.Windows.Forms.Label();
+            this.labelIPAddress = new System.Windows.Forms.Label();
             this.textBoxIPAddress = new System.Windows.Forms.TextBox();
             this.textBoxIPPort = new System.Windows.Forms.TextBox();
             this.labelIPPort = new System.Windows.Forms.Label();
@@ -37,14 +37,14 @@ namespace RALLARIO.APSLANW
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 
-            // labelCOMPort
+            // labelIPAddress
             // 
-            this.labelCOMPort.AutoSize = true;
-            this.labelCOMPort.Location = new System.Drawing.Point(16, 18);
-            this.labelCOMPort.Name = "labelCOMPort";
-            this.labelCOMPort.Size = new System.Drawing.Size(72, 17);
-            this.labelCOMPort.TabIndex = 1;
-            this.labelCOMPort.Text = "IP address:";
+            this.labelIPAddress.AutoSize = true;
+            this.labelIPAddress.Location = new System.Drawing.Point(16, 18);
+            this.labelIPAddress.Name = "labelIPAddress";
+            this.labelIPAddress.Size = new System.Drawing.Size(72, 17);
+            this.labelIPAddress.TabIndex = 1;
+            this.labelIPAddress.Text = "IP address:";
             // 
             // textBoxIPAddress
             // 
@@ -103,7 +103,7 @@ namespace RALLARIO.APSLANW
             this.Controls.Add(this.labelIPPort);
             this.Controls.Add(this.textBoxIPPort);
             this.Controls.Add(this.textBoxIPAddress);
-            this.Controls.Add(this.labelCOMPort);
+            this.Controls.Add(this.labelIPAddress);
             this.Font = new System.Drawing.Font("Segoe UI", 9.75F);
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.Name = "APSLANWSettingControl";
@@ -116,7 +116,7 @@ namespace RALLARIO.APSLANW
 
         #endregion
 
-        private System.Windows.Forms.Label labelCOMPort;
+        private System.Windows.Forms.Label labelIPAddress;
         private System.Windows.Forms.TextBox textBoxIPAddress;
         private System.Windows.Forms.TextBox textBoxIPPort;
         private System.Windows.Forms.Label labelIPPort;
