@@ -696,12 +696,12 @@ namespace RALLARIO.LocalReader.Server
                         // valid.
                         byte card = connector.CardInField ? (byte)00 : (byte)0xFF;
                         byte key = connector.APSKeyInField ? (byte)00 : (byte)0xFF;
-                        _server.AddMifareOperation(new MifareCommandData(connector.MifareInFieldCode, 0x00, new byte[] { 0x00, card, key }));
+                        _server.AddMifareOperation(new MifareCommandData(connector.MifareInFieldCode, (byte)MicroreaderCommunication.CommandType.GetMifareInFieldStatus, new byte[] { 0x00, card, key }));
                     }
                     else
                     {
                         // Hack
-                        _server.AddMifareOperation(new MifareCommandData(new byte[] { }, 0x00, new byte[] { 0xFF, 0xFF, 0xFF }));
+                        _server.AddMifareOperation(new MifareCommandData(new byte[] { }, (byte)MicroreaderCommunication.CommandType.GetMifareInFieldStatus, new byte[] { 0xFF, 0xFF, 0xFF }));
                     }
                     break;
                 case MicroreaderCommunication.CommandType.WriteAPSKeyData:

@@ -52,13 +52,13 @@ namespace RALLARIO.LocalReader.Server
             }
         }
 
-        public LocalReaderTCPClient(Socket s)
+        public LocalReaderTCPClient(Socket socket)
         {
-            _socket = s;
-            _remoteEndPoint = s.RemoteEndPoint;
+            _socket = socket;
+            _remoteEndPoint = socket.RemoteEndPoint;
             // Reading starts at construction, so OnMifareRequest handlers attached later can miss
             // the first frames.
-            _socket.BeginReceive(_buffer, 0, _buffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), s);
+            _socket.BeginReceive(_buffer, 0, _buffer.Length, SocketFlags.None, new AsyncCallback(ReadCallBack), socket);
         }
 
         public void Close()
@@ -80,7 +80,7 @@ namespace RALLARIO.LocalReader.Server
 
                 //if OCR label event create an array with prefix + ocr data + suffix 
                 // also add 0x0a character to the end of 0x0d character
-                if ((int)e.CardType == 4106) //OCR label data
+                if (e.CardType == CardTypes.OCR31EurPassport) //OCR label data
                 {
                     List<byte> resultBytesList = new List<byte>();
                     resultBytesList.Add(0x02);//prefix
@@ -296,7 +296,7 @@ namespace RALLARIO.LocalReader.Server
                             {
                                 if (OnMifareRequest != null)
                                 {
-                                    OnMifareRequest((object)this, (byte)commandType, uidBytes, dataBytes);
+                                    OnMifareRequest(this, (byte)commandType, uidBytes, dataBytes);
                                 }
                             }
                         }

@@ -354,17 +354,17 @@ namespace RALLARIO.LocalReader.Server
 				}
 
 
-				MifareCommandData data2 = null;
+				MifareCommandData mifareResult = null;
 				lock (this._mifareOperationsArgs)
 				{
 					if (this._mifareOperationsArgs.Count > 0)
 					{
-						data2 = this._mifareOperationsArgs[0];
+						mifareResult = this._mifareOperationsArgs[0];
 					}
-					this._mifareOperationsArgs.Remove(data2);
+					this._mifareOperationsArgs.Remove(mifareResult);
 				}
 
-				if (data2 != null)
+				if (mifareResult != null)
 				{
 					lock (this._clients)
 					{
@@ -372,7 +372,7 @@ namespace RALLARIO.LocalReader.Server
 						{
 							if (client.SocketClosed == false)
 							{
-								client.AddMifareOperationResult(data2);
+								client.AddMifareOperationResult(mifareResult);
 							}
 						}
 					}
