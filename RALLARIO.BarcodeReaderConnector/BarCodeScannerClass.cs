@@ -82,7 +82,7 @@ namespace RALLARIO.BarcodeReaderConnector
 		/// <summary>
 		/// Every driver call and decoded scan appends one entry. Nothing here removes entries.
 		/// </summary>
-		public List<string> ls = new List<string>();
+		public List<string> Report = new List<string>();
 		/// <summary>
 		/// A single driver instance is used for every command and for the life of this reader.
 		/// </summary>
@@ -199,10 +199,10 @@ namespace RALLARIO.BarcodeReaderConnector
             scannertype[0] = 1;
 
             //	Call Start API
-            short appHandle = 1;
+            short numberOfScannerTypes = 1;
             // _status receives the driver result, which the check below and SetErrorMessage read.
-            cCoreScannerClass.Open(0, scannertype, appHandle, out _status);
-            ls.Add($"OpenScaner(), Status={_status}");
+            cCoreScannerClass.Open(0, scannertype, numberOfScannerTypes, out _status);
+            Report.Add($"OpenScaner(), Status={_status}");
 
             if (_status != 0)
                 OnBarcodeErrorEvent();
@@ -219,7 +219,7 @@ namespace RALLARIO.BarcodeReaderConnector
         private void CloseDevice()
         {
             cCoreScannerClass.Close(0, out _status);
-            ls.Add($"CloseDevice(), Status={_status}");
+            Report.Add($"CloseDevice(), Status={_status}");
 
             if (_status != 0)
                 OnBarcodeErrorEvent();
@@ -241,12 +241,12 @@ namespace RALLARIO.BarcodeReaderConnector
             if (_status == 0)
                 scannersXml.LoadXml(outXML);
             XmlNodeList scannerIDNodes = scannersXml.GetElementsByTagName("scannerID");
-            ls.Add($"scannerIDList.Count={scannerIDNodes.Count}");
+            Report.Add($"scannerIDList.Count={scannerIDNodes.Count}");
             if (scannerIDNodes.Count > 0)
             {
-                scannerID = (string)scannerIDNodes[0].InnerText;
+                scannerID = scannerIDNodes[0].InnerText;
             }
-            ls.Add($"GetScanner(), Status={_status}, ScannerID={scannerID}");
+            Report.Add($"GetScanner(), Status={_status}, ScannerID={scannerID}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -266,7 +266,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"RegisterForEvents(), Status={_status}");
+            Report.Add($"RegisterForEvents(), Status={_status}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -285,7 +285,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"UnregisterEvents(), Status={_status}");
+            Report.Add($"UnregisterEvents(), Status={_status}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -303,7 +303,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"ClaimDevice(), Status={_status}, ScannerID={scannerID}");
+            Report.Add($"ClaimDevice(), Status={_status}, ScannerID={scannerID}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -320,7 +320,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"ReleaseDevice(), Status={_status}, ScannerID={scannerID}");
+            Report.Add($"ReleaseDevice(), Status={_status}, ScannerID={scannerID}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -341,7 +341,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"Beep(), Status={_status}");
+            Report.Add($"Beep(), Status={_status}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -363,7 +363,7 @@ namespace RALLARIO.BarcodeReaderConnector
                 + "</inArgs>";
 
             cCoreScannerClass.ExecCommand(opcode, ref inXml, out outXML, out _status);
-            ls.Add($"DEVICE_SWITCH_HOST_MODE(), Status={_status}");
+            Report.Add($"DEVICE_SWITCH_HOST_MODE(), Status={_status}");
             if (_status != 0)
                 OnBarcodeErrorEvent();
         }
@@ -433,10 +433,10 @@ namespace RALLARIO.BarcodeReaderConnector
         {
             XmlDocument scanDataXml = new XmlDocument();
             scanDataXml.LoadXml(pscanData);
-            XmlNodeList nodeList1 = scanDataXml.GetElementsByTagName("datalabel");
-            if (nodeList1.Count > 0)
+            XmlNodeList dataLabelNodes = scanDataXml.GetElementsByTagName("datalabel");
+            if (dataLabelNodes.Count > 0)
             {
-                _barcode = nodeList1[0].InnerText;
+                _barcode = dataLabelNodes[0].InnerText;
                 string[] hexBarcode = _barcode.Split(' ');
                 _barcode = "";
                 // An empty datalabel gives one empty token, which fails Substring(2) and reports
@@ -457,7 +457,7 @@ namespace RALLARIO.BarcodeReaderConnector
             }
             // If the XML has no datalabel, _barcode keeps the previous scan's value, and that
             // value is logged and reported again.
-            ls.Add($"OnBarcodeEvent(), Barcode={_barcode}");
+            Report.Add($"OnBarcodeEvent(), Barcode={_barcode}");
             OnBarCodeReaded(EventArgs.Empty);
         }
         /// <summary>
@@ -480,7 +480,7 @@ namespace RALLARIO.BarcodeReaderConnector
         private void OnBarcodeErrorEvent()
         {
             SetErrorMessage(_status);
-            ls.Add($"OnBarcodeErrorEvent()");
+            Report.Add($"OnBarcodeErrorEvent()");
             OnBarCodeError(barCodeReaderException);
 		}
 

@@ -45,7 +45,7 @@ namespace RALLARIO.BarcodeReaderConnector
         {
             labelBarcodeValue.Text = _connector.Barcode;
             listBoxReport.Items.Clear();
-            listBoxReport.Items.AddRange(_connector.ls.ToArray());
+            listBoxReport.Items.AddRange(_connector.Report.ToArray());
         }
 
         private void TFBarCodeScannerSettingControl_VisibleChanged(object sender, EventArgs e)

@@ -17,17 +17,17 @@ namespace RALLARIO.PCSC
                 // just assigned.
                 this.comboBoxReader.Text = _connector.Reader;
                 this.proxFilterControl1.Filter = _connector.Filter;
-                bool modified = false;
+                bool anyFound = false;
                 // Makes sure AdvancedFilters always holds an Any entry before Any is selected.
                 foreach (var item in _connector.AdvancedFilters)
                 {
                     if (item.Key==CardTypes.Any)
                     {
-                        modified = true;
+                        anyFound = true;
                         break;
                     }
                 }
-                if (!modified)
+                if (!anyFound)
                 {
                     _connector.AdvancedFilters.Add(CardTypes.Any, new ProxFilter());
                 }
